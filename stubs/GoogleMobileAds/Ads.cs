@@ -1,0 +1,63 @@
+// Stand-in for the Google Mobile Ads plug-in: no ad network is reached; every load succeeds at once
+// and an interstitial that is shown prints a line.
+using System;
+
+namespace GoogleMobileAds.Api
+{
+    public class AdRequest
+    {
+        public class Builder
+        {
+            public AdRequest Build() { return new AdRequest(); }
+        }
+    }
+
+    public class AdSize
+    {
+        public static readonly AdSize SmartBanner = new AdSize();
+    }
+
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+        public string Message;
+    }
+
+    public class BannerView
+    {
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<EventArgs> OnAdOpening;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+
+        // position is the game's own AdPosition; nothing is placed on a screen here.
+        public BannerView(string adUnitId, AdSize adSize, Enum position) { }
+
+        public void LoadAd(AdRequest request) { OnAdLoaded?.Invoke(this, EventArgs.Empty); }
+
+        public void Show() { }
+
+        public void Hide() { }
+    }
+
+    public class InterstitialAd
+    {
+        public event EventHandler<EventArgs> OnAdOpening;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        bool m_Loaded;
+
+        public InterstitialAd(string adUnitId) { }
+
+        public void LoadAd(AdRequest request) { m_Loaded = true; }
+
+        public bool IsLoaded() { return m_Loaded; }
+
+        // A loaded ad is shown once and used up.
+        public void Show()
+        {
+            if (!m_Loaded)
+                return;
+            m_Loaded = false;
+            Console.WriteLine("Interstitial shown");
+            OnAdOpening?.Invoke(this, EventArgs.Empty);
+        }
+    }
+}

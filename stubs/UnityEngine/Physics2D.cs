@@ -1,0 +1,170 @@
+// Stand-in for Unity's 2D physics, plain: awake bodies fall under gravity and stop, asleep, on the
+// line of an EdgeCollider2D (no bounce, no roll); trigger boxes report bodies entering and leaving.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum ForceMode2D
+    {
+        Force,
+        Impulse
+    }
+
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity;
+        public float mass = 1;
+        bool m_Sleeping;
+
+        public void Sleep()
+        {
+            m_Sleeping = true;
+            velocity = new Vector2(0, 0);
+        }
+
+        public bool IsSleeping() { return m_Sleeping; }
+
+        // An impulse wakes the body.
+        public void AddForce(Vector2 force, ForceMode2D mode)
+        {
+            velocity += force * (1 / mass);
+            m_Sleeping = false;
+        }
+    }
+
+    public class Collider2D : Behaviour
+    {
+    }
+
+    public class EdgeCollider2D : Collider2D
+    {
+        public Vector2[] points = new Vector2[0];
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public bool isTrigger;
+        public Vector2 offset;
+        public Vector2 size = new Vector2(1, 1);
+        internal List<Rigidbody2D> m_Inside;
+    }
+
+    public struct ContactPoint2D
+    {
+        public Vector2 point;
+    }
+
+    public class Collision2D
+    {
+        public ContactPoint2D[] contacts;
+        public Vector2 relativeVelocity;
+    }
+
+    public static class Physics2D
+    {
+        public const float k_Gravity = 9.81f;
+
+        static List<T> Live<T>() where T : Component
+        {
+            var list = new List<T>();
+            foreach (GameObject go in Player.s_Objects)
+            {
+                if (go.activeInHierarchy)
+                {
+                    foreach (Component c in go.m_Components)
+                    {
+                        if (c is T t)
+                            list.Add(t);
+                    }
+                }
+            }
+            return list;
+        }
+
+        internal static void Step(float dt)
+        {
+            List<Rigidbody2D> bodies = Live<Rigidbody2D>();
+            foreach (Rigidbody2D body in bodies)
+            {
+                if (!body.IsSleeping())
+                    Move(body, dt);
+            }
+            foreach (BoxCollider2D box in Live<BoxCollider2D>())
+            {
+                if (box.isTrigger)
+                    Trigger(box, bodies);
+            }
+        }
+
+        static void Move(Rigidbody2D body, float dt)
+        {
+            body.velocity.y -= k_Gravity * dt;
+            Vector3 p = body.transform.position;
+            Vector2 r = body.velocity * dt;
+            float first = 2;
+            Vector2 contact = new Vector2();
+            EdgeCollider2D hit = null;
+            foreach (EdgeCollider2D edge in Live<EdgeCollider2D>())
+            {
+                Vector2 o = edge.transform.position;
+                for (int i = 0; i + 1 < edge.points.Length; i++)
+                {
+                    Vector2 a = edge.points[i] + o;
+                    Vector2 s = edge.points[i + 1] + o - a;
+                    // The ground lies right of the line's direction: only a move into it is stopped.
+                    float d = r.x * s.y - r.y * s.x;
+                    if (d <= 0)
+                        continue;
+                    Vector2 ap = a - (Vector2)p;
+                    float t = (ap.x * s.y - ap.y * s.x) / d;
+                    float u = (ap.x * r.y - ap.y * r.x) / d;
+                    if (t >= 0 && t <= 1 && u >= 0 && u <= 1 && t < first)
+                    {
+                        first = t;
+                        contact = (Vector2)p + r * t;
+                        hit = edge;
+                    }
+                }
+            }
+            if (hit == null)
+            {
+                body.transform.position = p + (Vector3)r;
+                return;
+            }
+            body.transform.position = new Vector3(contact.x, contact.y, p.z);
+            var collision = new Collision2D { contacts = new[] { new ContactPoint2D { point = contact } }, relativeVelocity = body.velocity };
+            body.Sleep();
+            Notify(hit.gameObject, "OnCollisionEnter2D", collision);
+        }
+
+        static void Trigger(BoxCollider2D box, List<Rigidbody2D> bodies)
+        {
+            var inside = new List<Rigidbody2D>();
+            Vector2 c = (Vector2)box.transform.position + box.offset;
+            foreach (Rigidbody2D body in bodies)
+            {
+                Vector3 p = body.transform.position;
+                if (System.Math.Abs(p.x - c.x) <= box.size.x / 2 && System.Math.Abs(p.y - c.y) <= box.size.y / 2)
+                    inside.Add(body);
+            }
+            List<Rigidbody2D> before = box.m_Inside ?? new List<Rigidbody2D>();
+            box.m_Inside = inside;
+            foreach (Rigidbody2D body in inside)
+            {
+                if (!before.Contains(body))
+                    Notify(box.gameObject, "OnTriggerEnter2D", body.GetComponent<Collider2D>());
+            }
+            foreach (Rigidbody2D body in before)
+            {
+                if (!inside.Contains(body))
+                    Notify(box.gameObject, "OnTriggerExit2D", body.GetComponent<Collider2D>());
+            }
+        }
+
+        static void Notify(GameObject go, string message, object arg)
+        {
+            foreach (Component c in go.m_Components.ToArray())
+                Player.Call(c, message, new[] { arg });
+        }
+    }
+}
