@@ -128,7 +128,10 @@ public static class Program
             var pusher = new GameObject("HolePusher");
             pusher.AddComponent<AudioSource>();
             HolePusher hole = pusher.AddComponent<HolePusher>();
-            Child(pusher, "SpawnPoint").transform.localPosition = new Vector3(0, 0.25f, 0);
+            // The pusher's top, 0.31 above it, fills the cup up to its lip once risen; the ball
+            // spawns on it.
+            Child(pusher, "SpawnPoint").transform.localPosition = new Vector3(0, 0.35f, 0);
+            pusher.AddComponent<EdgeCollider2D>().points = new[] { new Vector2(-0.18f, 0.31f), new Vector2(0.18f, 0.31f) };
             // The catcher covers the cup above the lowered pusher: its floor is 0.33 up, its lip 0.79.
             hole.ballCatcher = Child(pusher, "BallCatcher");
             var box = hole.ballCatcher.AddComponent<BoxCollider2D>();

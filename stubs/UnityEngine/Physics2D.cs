@@ -1,5 +1,6 @@
 // Stand-in for Unity's 2D physics, plain: awake bodies fall under gravity and stop, asleep, on the
-// line of an EdgeCollider2D (no bounce, no roll); trigger boxes report bodies entering and leaving.
+// line of an EdgeCollider2D (no bounce, no roll) or slide along a steep one, and a rising line lifts
+// them; trigger boxes report bodies entering and leaving.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -39,6 +40,7 @@ namespace UnityEngine
     public class EdgeCollider2D : Collider2D
     {
         public Vector2[] points = new Vector2[0];
+        internal Vector2? m_Last;
     }
 
     public class BoxCollider2D : Collider2D
@@ -84,10 +86,13 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             List<Rigidbody2D> bodies = Live<Rigidbody2D>();
+            List<EdgeCollider2D> edges = Live<EdgeCollider2D>();
+            foreach (EdgeCollider2D edge in edges)
+                Lift(edge, bodies);
             foreach (Rigidbody2D body in bodies)
             {
                 if (!body.IsSleeping())
-                    Move(body, dt);
+                    Move(body, edges, dt);
             }
             foreach (BoxCollider2D box in Live<BoxCollider2D>())
             {
@@ -96,15 +101,39 @@ namespace UnityEngine
             }
         }
 
-        static void Move(Rigidbody2D body, float dt)
+        // A rising line lifts the resting bodies that it passes under, as a platform does.
+        static void Lift(EdgeCollider2D edge, List<Rigidbody2D> bodies)
+        {
+            Vector2 o = edge.transform.position;
+            Vector2 last = edge.m_Last ?? o;
+            edge.m_Last = o;
+            if (o.y <= last.y)
+                return;
+            foreach (Rigidbody2D body in bodies)
+            {
+                Vector3 p = body.transform.position;
+                for (int i = 0; i + 1 < edge.points.Length && body.IsSleeping(); i++)
+                {
+                    Vector2 a = edge.points[i] + o, b = edge.points[i + 1] + o;
+                    if (a.x == b.x || p.x < System.Math.Min(a.x, b.x) || p.x > System.Math.Max(a.x, b.x))
+                        continue;
+                    float y = a.y + (b.y - a.y) * (p.x - a.x) / (b.x - a.x);
+                    if (p.y >= y - (o.y - last.y) - 0.01f && p.y < y)
+                        body.transform.position = new Vector3(p.x, y, p.z);
+                }
+            }
+        }
+
+        static void Move(Rigidbody2D body, List<EdgeCollider2D> edges, float dt)
         {
             body.velocity.y -= k_Gravity * dt;
             Vector3 p = body.transform.position;
             Vector2 r = body.velocity * dt;
             float first = 2;
+            Vector2 along = new Vector2();
             Vector2 contact = new Vector2();
             EdgeCollider2D hit = null;
-            foreach (EdgeCollider2D edge in Live<EdgeCollider2D>())
+            foreach (EdgeCollider2D edge in edges)
             {
                 Vector2 o = edge.transform.position;
                 for (int i = 0; i + 1 < edge.points.Length; i++)
@@ -121,8 +150,10 @@ namespace UnityEngine
                     if (t >= 0 && t <= 1 && u >= 0 && u <= 1 && t < first)
                     {
                         first = t;
-                        contact = (Vector2)p + r * t;
+                        // The body is left a hair off the line, on the open side.
+                        contact = (Vector2)p + r * t + new Vector2(-s.y, s.x) * (0.001f / s.magnitude);
                         hit = edge;
+                        along = s;
                     }
                 }
             }
@@ -133,6 +164,13 @@ namespace UnityEngine
             }
             body.transform.position = new Vector3(contact.x, contact.y, p.z);
             var collision = new Collision2D { contacts = new[] { new ContactPoint2D { point = contact } }, relativeVelocity = body.velocity };
+            // On a line steeper than 45 degrees a body slides on along it until it is slow.
+            if (System.Math.Abs(along.y) > System.Math.Abs(along.x))
+            {
+                body.velocity = along * ((body.velocity.x * along.x + body.velocity.y * along.y) / along.sqrMagnitude);
+                if (body.velocity.sqrMagnitude >= 1)
+                    return;
+            }
             body.Sleep();
             Notify(hit.gameObject, "OnCollisionEnter2D", collision);
         }
