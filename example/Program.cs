@@ -11,6 +11,7 @@ using UnityEngine.UI;
 public static class Program
 {
     static readonly string[] s_Scenes = { "MainMenu", "GameModeSelector", "Loader", "Gameplay" };
+    const int k_Gameplay = 3;
     static GameObject s_HolePusher, s_Ball, s_Circle, s_Flag;
 
     // The current Gameplay scene's objects that a player touches or reads.
@@ -41,7 +42,7 @@ public static class Program
     public static string Run(string command)
     {
         string[] w = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        bool inGameplay = Application.loadedLevel == 3;
+        bool inGameplay = Application.loadedLevel == k_Gameplay;
         float seconds = 5;
         switch (w.Length == 0 ? "" : w[0] + (w.Length > 1 && w[0] == "leaderboard" ? " " + w[1] : ""))
         {
@@ -77,7 +78,7 @@ public static class Program
     static string State()
     {
         string banner = " banner=" + (AdMob_Manager.IsBannerVisible() ? "shown" : "hidden");
-        if (Application.loadedLevel != 3)
+        if (Application.loadedLevel != k_Gameplay)
             return "scene=" + s_Scenes[Application.loadedLevel] + banner;
         string s = "scene=Gameplay mode=" + SceneController.s_CurrentMode + " hole=" + GameScenario.currentHole
             + " strokes=" + s_ScoreBoard.holeScoreText.text + " total=" + s_ScoreBoard.totalScoreText.text + banner;

@@ -72,7 +72,7 @@ public class GameTests
         string bestRun = Program.Run("bestrun");
         Assert.StartsWith("scene=Gameplay mode=BESTRUN hole=0 strokes=0 total=0 banner=hidden", bestRun);
         string printed = output.ToString();
-        Assert.True(printed.IndexOf("Interstitial shown") < printed.IndexOf("Game started"));
+        Assert.InRange(printed.IndexOf("Interstitial shown"), 0, printed.IndexOf("Game started"));
         Assert.Equal("scene=MainMenu banner=shown", Program.Run("menu"));
         Program.Run("play");
         string first = Program.Run("firstmistake");
