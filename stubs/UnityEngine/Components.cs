@@ -91,17 +91,13 @@ namespace UnityEngine
     public class LineRenderer : Renderer
     {
         readonly Vector3[] m_Positions = new Vector3[2];
-        public Color startColor = Color.white, endColor = Color.white;
+        public Color startColor = Color.white;
 
         public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
 
         public Vector3 GetPosition(int index) { return m_Positions[index]; }
 
-        public void SetColors(Color start, Color end)
-        {
-            startColor = start;
-            endColor = end;
-        }
+        public void SetColors(Color start, Color end) { startColor = start; }
     }
 
     public class AudioSource : Behaviour

@@ -128,13 +128,19 @@ namespace UnityEngine
 
         void Send(string methodName, object[] args)
         {
+            if (!Receive(methodName, args))
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
+        // Calls the method on each component that has it; false when none has.
+        internal bool Receive(string methodName, object[] args)
+        {
             bool received = false;
             foreach (Component c in m_Components.ToArray())
             {
                 received |= Player.Call(c, methodName, args);
             }
-            if (!received)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            return received;
         }
 
         public static GameObject FindGameObjectWithTag(string tag)

@@ -66,27 +66,10 @@ namespace UnityEngine
     {
         public const float k_Gravity = 9.81f;
 
-        static List<T> Live<T>() where T : Component
-        {
-            var list = new List<T>();
-            foreach (GameObject go in Player.s_Objects)
-            {
-                if (go.activeInHierarchy)
-                {
-                    foreach (Component c in go.m_Components)
-                    {
-                        if (c is T t)
-                            list.Add(t);
-                    }
-                }
-            }
-            return list;
-        }
-
         internal static void Step(float dt)
         {
-            List<Rigidbody2D> bodies = Live<Rigidbody2D>();
-            List<EdgeCollider2D> edges = Live<EdgeCollider2D>();
+            List<Rigidbody2D> bodies = Player.Live<Rigidbody2D>();
+            List<EdgeCollider2D> edges = Player.Live<EdgeCollider2D>();
             foreach (EdgeCollider2D edge in edges)
                 Lift(edge, bodies);
             foreach (Rigidbody2D body in bodies)
@@ -94,7 +77,7 @@ namespace UnityEngine
                 if (!body.IsSleeping())
                     Move(body, edges, dt);
             }
-            foreach (BoxCollider2D box in Live<BoxCollider2D>())
+            foreach (BoxCollider2D box in Player.Live<BoxCollider2D>())
             {
                 if (box.isTrigger)
                     Trigger(box, bodies);
@@ -172,7 +155,7 @@ namespace UnityEngine
                     return;
             }
             body.Sleep();
-            Notify(hit.gameObject, "OnCollisionEnter2D", collision);
+            hit.gameObject.Receive("OnCollisionEnter2D", new object[] { collision });
         }
 
         static void Trigger(BoxCollider2D box, List<Rigidbody2D> bodies)
@@ -190,19 +173,13 @@ namespace UnityEngine
             foreach (Rigidbody2D body in inside)
             {
                 if (!before.Contains(body))
-                    Notify(box.gameObject, "OnTriggerEnter2D", body.GetComponent<Collider2D>());
+                    box.gameObject.Receive("OnTriggerEnter2D", new object[] { body.GetComponent<Collider2D>() });
             }
             foreach (Rigidbody2D body in before)
             {
                 if (!inside.Contains(body))
-                    Notify(box.gameObject, "OnTriggerExit2D", body.GetComponent<Collider2D>());
+                    box.gameObject.Receive("OnTriggerExit2D", new object[] { body.GetComponent<Collider2D>() });
             }
-        }
-
-        static void Notify(GameObject go, string message, object arg)
-        {
-            foreach (Component c in go.m_Components.ToArray())
-                Player.Call(c, message, new[] { arg });
         }
     }
 }

@@ -62,17 +62,18 @@ namespace UnityEngine
                 Frame();
         }
 
-        static IEnumerable<MonoBehaviour> Behaviours()
+        // The components of type T on active scene objects.
+        internal static List<T> Live<T>() where T : Component
         {
-            var list = new List<MonoBehaviour>();
+            var list = new List<T>();
             foreach (GameObject go in s_Objects.ToArray())
             {
                 if (go.activeInHierarchy)
                 {
                     foreach (Component c in go.m_Components)
                     {
-                        if (c is MonoBehaviour b)
-                            list.Add(b);
+                        if (c is T t)
+                            list.Add(t);
                     }
                 }
             }
@@ -83,7 +84,7 @@ namespace UnityEngine
         {
             Time.deltaTime = k_Step * Time.timeScale;
             s_Time += Time.deltaTime;
-            foreach (MonoBehaviour b in Behaviours())
+            foreach (MonoBehaviour b in Live<MonoBehaviour>())
             {
                 if (b.m_Awoken && !b.m_Started && !b.m_Destroyed)
                 {
@@ -91,13 +92,13 @@ namespace UnityEngine
                     Call(b, "Start", null);
                 }
             }
-            foreach (MonoBehaviour b in Behaviours())
+            foreach (MonoBehaviour b in Live<MonoBehaviour>())
             {
                 if (b.m_Started && !b.m_Destroyed)
                     Call(b, "FixedUpdate", null);
             }
             Physics2D.Step(Time.deltaTime);
-            foreach (MonoBehaviour b in Behaviours())
+            foreach (MonoBehaviour b in Live<MonoBehaviour>())
             {
                 if (b.m_Started && !b.m_Destroyed)
                     Call(b, "Update", null);
