@@ -113,15 +113,15 @@ public class AdMob_Manager : MonoBehaviour
 
         s_Instance.m_LastInterstitialTime = Time.time;
 
-        // The interstitial object and its handlers are made once and reused; each accepted call
-        // only requests a new ad.
-        if(s_Instance.m_Interstitial == null)
-        {
-            s_Instance.m_Interstitial = new InterstitialAd(interstitialID);
+        // An interstitial object can be shown only once, so each accepted call destroys the old
+        // one and makes a new one with its handlers.
+        if(s_Instance.m_Interstitial != null)
+            s_Instance.m_Interstitial.Destroy();
 
-            s_Instance.m_Interstitial.OnAdFailedToLoad += s_Instance.HandleOnInterstitialFailedToLoad;
-            s_Instance.m_Interstitial.OnAdOpening += s_Instance.HandleOnInterstitialOpened;
-        }
+        s_Instance.m_Interstitial = new InterstitialAd(interstitialID);
+
+        s_Instance.m_Interstitial.OnAdFailedToLoad += s_Instance.HandleOnInterstitialFailedToLoad;
+        s_Instance.m_Interstitial.OnAdOpening += s_Instance.HandleOnInterstitialOpened;
 
         AdRequest request = new AdRequest.Builder().Build();
 

@@ -141,6 +141,13 @@ public class GameTests
         Assert.True(AdMob_Manager.LoadInterstitial());
         AdMob_Manager.ShowInterstitial();
         Assert.Contains("Interstitial Clicked", output.ToString());
+
+        // A later accepted load brings a new interstitial that can be shown too.
+        Player.Play(121);
+        Assert.True(AdMob_Manager.LoadInterstitial());
+        Assert.True(AdMob_Manager.IsInterstitialLoaded());
+        AdMob_Manager.ShowInterstitial();
+        Assert.DoesNotContain("Interstitial Load Failure", output.ToString());
     }
 
     [Fact]

@@ -43,10 +43,18 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         bool m_Loaded;
+        bool m_Shown;
 
         public InterstitialAd(string adUnitId) { }
 
-        public void LoadAd(AdRequest request) { m_Loaded = true; }
+        // An interstitial object is shown once; a load after that fails.
+        public void LoadAd(AdRequest request)
+        {
+            if (m_Shown)
+                OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "Interstitial already used" });
+            else
+                m_Loaded = true;
+        }
 
         public bool IsLoaded() { return m_Loaded; }
 
@@ -56,8 +64,11 @@ namespace GoogleMobileAds.Api
             if (!m_Loaded)
                 return;
             m_Loaded = false;
+            m_Shown = true;
             Console.WriteLine("Interstitial shown");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
         }
+
+        public void Destroy() { }
     }
 }
