@@ -1,5 +1,5 @@
-// Stand-in for the Google Mobile Ads plug-in: no ad network is reached; every load succeeds at once
-// and an interstitial that is shown prints a line.
+// Stand-in for the Google Mobile Ads plug-in: no ad network is reached; a load succeeds at once,
+// unless its interstitial was already shown, and an interstitial that is shown prints a line.
 using System;
 
 namespace GoogleMobileAds.Api
