@@ -64,7 +64,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job01_MenusLoaderAndModes()
+    public void MenusLoaderAndModes()
     {
         StringWriter output = Start();
         Assert.Equal("scene=MainMenu banner=shown", Program.Run("wait 1"));
@@ -88,7 +88,7 @@ public class GameTests
     [InlineData("bestrun", 14)]
     [InlineData("firstmistake", 36)]
     [InlineData("meditative", 200)]
-    public void Job02_CourseForEachMode(string mode, int cups)
+    public void CourseForEachMode(string mode, int cups)
     {
         StartMode(mode);
         Assert.Equal(cups, GameScenario.holes.Count(h => h.GetComponent<HolePusher>() != null));
@@ -101,7 +101,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job03_FirstHole()
+    public void FirstHole()
     {
         Start();
         Program.Run("play");
@@ -127,7 +127,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job11_BannerAndInterstitialAds()
+    public void BannerAndInterstitialAds()
     {
         StringWriter output = Start();
         Assert.True(AdMob_Manager.IsBannerVisible());
@@ -151,7 +151,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job12_StoreLinks()
+    public void StoreLinks()
     {
         StringWriter output = Start();
         Program.Run("rate");
@@ -162,7 +162,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job13_LeaderboardsKeepEachModesBest()
+    public void LeaderboardsKeepEachModesBest()
     {
         StringWriter output = Start();
         GPGController.SubmitScoreBestRun(31);
@@ -181,7 +181,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job04_AimAndShoot()
+    public void AimAndShoot()
     {
         StartMode("bestrun");
         TouchInput touch = Program.s_Touch;
@@ -202,7 +202,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job05_BallAtRestInTheNextCup()
+    public void BallAtRestInTheNextCup()
     {
         StartMode("bestrun");
         Assert.Contains("hole=0 strokes=1", Program.Run("drag 540 960 440 860"));
@@ -219,7 +219,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job06_LostBallIsReplacedAtTheCurrentCup()
+    public void LostBallIsReplacedAtTheCurrentCup()
     {
         StartMode("bestrun");
         Vector3 spawn = GameScenario.holes[0].transform.GetChild(0).position;
@@ -235,7 +235,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job07_SuddenDeathEndsOnAStrokeOutsideTheCup()
+    public void SuddenDeathEndsOnAStrokeOutsideTheCup()
     {
         StartMode("firstmistake");
         Stroke(1);
@@ -251,7 +251,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job08_ChallengeEndsAfterTwelveHoles()
+    public void ChallengeEndsAfterTwelveHoles()
     {
         StartMode("bestrun");
         for (int cup = 1; cup <= 11; cup++)
@@ -266,7 +266,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job09_EndlessProgressIsSavedAndTakenUp()
+    public void EndlessProgressIsSavedAndTakenUp()
     {
         StartMode("meditative");
         Program.Run("drag 540 960 440 860");
@@ -288,7 +288,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job10_EachLandingPlaysTheSand()
+    public void EachLandingPlaysTheSand()
     {
         StartMode("bestrun");
         Drop(1, 5, 3);
