@@ -17,6 +17,6 @@ namespace Com.Google.Android.Gms.Common.Api
 	/// Callback that receives a finished Result of type R.
 	/// </summary>
 	public interface ResultCallback<R> where R : Result {
-		void onResult (R arg_Result_1);
+		void onResult (R result);
 	}
 }
