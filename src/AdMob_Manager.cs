@@ -4,12 +4,12 @@ using GoogleMobileAds.Api;
 //This class allows for easy banner ads and interstitials
 //To show a banner simply call AdMob_Manager.ShowBanner();
 //call HideBanner() to hide it
-//To load an interstitial simply call AdMob_Manager.LoadInterstital() at around the point where you want to show it
+//To load an interstitial simply call AdMob_Manager.LoadInterstitial() at around the point where you want to show it
 //Then call AdMob_Manager.IsInterstitialLoaded() to check if the interstitial is ready
 //If it is call AdMob_Manager.ShowInterstitial() to show it
 //Gets rid of otherwise annoying error messages when ad is not ready to show
 
-//To setup simply attach this as AdAdmob_ManagerHandler to a empty game object attached to the first scene in your game
+//To setup simply attach this as AdMob_Manager to an empty game object attached to the first scene in your game
 //Make sure the script stays alive between scenes
 
 //Don't forget to replace the Strings in ShowBanner and LoadInterstitial with your proper banner and interstitial ids
