@@ -70,9 +70,9 @@ public class Mountain : MonoBehaviour
 
         // Collider points and mesh are assigned only after every hole is built; the collider
         // follows only the top surface vertices.
-        edgeCollide.points = newVerticies.ToArray(); ;
+        edgeCollide.points = newVerticies.ToArray();
         mesh.Clear();
-        mesh.vertices = newMeshVerticies.ToArray(); ;
+        mesh.vertices = newMeshVerticies.ToArray();
         mesh.triangles = newTriangles.ToArray();
         mesh.Optimize();
         mesh.RecalculateNormals();
