@@ -6,7 +6,7 @@ public class HolePusher : MonoBehaviour {
     public GameObject ballCatcher;
     public GameObject circle;
     
-    private Transform spownPoint;
+    private Transform spawnPoint;
     private AudioSource myAudio;
 
     private void Start() {
@@ -14,7 +14,7 @@ public class HolePusher : MonoBehaviour {
         transform.Translate(new Vector3(0, -0.33f, 0f));
 
         // The spawn point must be the first child.
-        spownPoint = transform.GetChild(0);
+        spawnPoint = transform.GetChild(0);
         GameScenario.AddHole(gameObject);
         myAudio = GetComponent<AudioSource>();
     }
@@ -33,7 +33,7 @@ public class HolePusher : MonoBehaviour {
     }
 
     private void SpawnBall() {
-        Vector3 tmp = spownPoint.position;
+        Vector3 tmp = spawnPoint.position;
         tmp.z = -5f;
         Instantiate(ball, tmp, Quaternion.identity);
         Instantiate(circle, tmp, Quaternion.identity);

@@ -24,8 +24,8 @@ public class Mountain : MonoBehaviour
     private float tmpX;
     private float tmpY;
 
-    private List<Vector2> newVerticies = new List<Vector2>();
-    private List<Vector3> newMeshVerticies = new List<Vector3>();
+    private List<Vector2> newVertices = new List<Vector2>();
+    private List<Vector3> newMeshVertices = new List<Vector3>();
     private List<int> newTriangles = new List<int>();
 
     private float holeDist;
@@ -33,7 +33,7 @@ public class Mountain : MonoBehaviour
     private Vector3 prevOffset = Vector3.zero;
     private bool isFirst = true;
 
-    private bool previousVertiacal;
+    private bool previousVertical;
 
     private void OnCollisionEnter2D(Collision2D col)
     {
@@ -45,7 +45,7 @@ public class Mountain : MonoBehaviour
     private void Awake()
     {
         // Must run first, because the loop below sizes the course from holes.Length.
-        GenerateHolesPull();
+        GenerateHolesPool();
 
         Mesh mesh = GetComponent<MeshFilter>().mesh;
         EdgeCollider2D edgeCollide = GetComponent<EdgeCollider2D>();
@@ -70,15 +70,15 @@ public class Mountain : MonoBehaviour
 
         // Collider points and mesh are assigned only after every hole is built; the collider
         // follows only the top surface vertices.
-        edgeCollide.points = newVerticies.ToArray();
+        edgeCollide.points = newVertices.ToArray();
         mesh.Clear();
-        mesh.vertices = newMeshVerticies.ToArray();
+        mesh.vertices = newMeshVertices.ToArray();
         mesh.triangles = newTriangles.ToArray();
         mesh.Optimize();
         mesh.RecalculateNormals();
     }
 
-    private void GenerateHolesPull()
+    private void GenerateHolesPool()
     {
         // Arguments are minX, maxX, minY, maxY. ML_4 has a zero x range, so it yields a vertical
         // step.
@@ -245,36 +245,36 @@ public class Mountain : MonoBehaviour
     /// </summary>
     private void AddTile(int holeID)
     {
-        newVerticies.Add(offset);
-        newMeshVerticies.Add(offset);
+        newVertices.Add(offset);
+        newMeshVertices.Add(offset);
         prevOffset = offset;
         prevOffset.y = -10;
-        newMeshVerticies.Add(prevOffset);
+        newMeshVertices.Add(prevOffset);
         // The first pair has no earlier pair to form a quad with; later calls join the last two
         // pairs with two triangles.
         if (!isFirst)
         {
-            newTriangles.Add(newMeshVerticies.Count - 4);
-            newTriangles.Add(newMeshVerticies.Count - 2);
-            newTriangles.Add(newMeshVerticies.Count - 3);
+            newTriangles.Add(newMeshVertices.Count - 4);
+            newTriangles.Add(newMeshVertices.Count - 2);
+            newTriangles.Add(newMeshVertices.Count - 3);
 
-            newTriangles.Add(newMeshVerticies.Count - 2);
-            newTriangles.Add(newMeshVerticies.Count - 1);
-            newTriangles.Add(newMeshVerticies.Count - 3);
+            newTriangles.Add(newMeshVertices.Count - 2);
+            newTriangles.Add(newMeshVertices.Count - 1);
+            newTriangles.Add(newMeshVertices.Count - 3);
         }
         isFirst = false;
         // Redraws so that two vertical steps (zero x range) never come in a row.
         do
         {
             tmpLevel = holes[holeID][Random.Range(0, holes[holeID].Length)];
-        } while (previousVertiacal == true && tmpLevel.minX == 0 && tmpLevel.maxX == 0);
+        } while (previousVertical == true && tmpLevel.minX == 0 && tmpLevel.maxX == 0);
         if (tmpLevel.minX == 0 && tmpLevel.maxX == 0)
         {
-            previousVertiacal = true;
+            previousVertical = true;
         }
         else
         {
-            previousVertiacal = false;
+            previousVertical = false;
         }
         //new position
         offset.x += Random.Range(tmpLevel.minX, tmpLevel.maxX);
@@ -317,18 +317,18 @@ public class Mountain : MonoBehaviour
         // at least one AddTile.
         for (int k = 0; k < 6; k++)
         {
-            newVerticies.Add(offset);
-            newMeshVerticies.Add(offset);
+            newVertices.Add(offset);
+            newMeshVertices.Add(offset);
             prevOffset = offset;
             prevOffset.y = -10;
-            newMeshVerticies.Add(prevOffset);
-            newTriangles.Add(newMeshVerticies.Count - 4);
-            newTriangles.Add(newMeshVerticies.Count - 2);
-            newTriangles.Add(newMeshVerticies.Count - 3);
+            newMeshVertices.Add(prevOffset);
+            newTriangles.Add(newMeshVertices.Count - 4);
+            newTriangles.Add(newMeshVertices.Count - 2);
+            newTriangles.Add(newMeshVertices.Count - 3);
 
-            newTriangles.Add(newMeshVerticies.Count - 2);
-            newTriangles.Add(newMeshVerticies.Count - 1);
-            newTriangles.Add(newMeshVerticies.Count - 3);
+            newTriangles.Add(newMeshVertices.Count - 2);
+            newTriangles.Add(newMeshVertices.Count - 1);
+            newTriangles.Add(newMeshVertices.Count - 3);
 
             switch (k)
             {
